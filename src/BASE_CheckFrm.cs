@@ -62,9 +62,9 @@ namespace OnlineExeUpdator
         {
             using (SqlConnection sqlCon = new SqlConnection(connString))
             {
-                sqlCon.Open();
                 try
                 {
+                    sqlCon.Open();
                     SqlCommand sqlCmd = new SqlCommand();
                     sqlCmd = new SqlCommand();
                     sqlCmd.Connection = sqlCon;

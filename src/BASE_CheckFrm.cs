@@ -227,10 +227,8 @@ namespace OnlineExeUpdator
                 };
                 SplashScreenManager.Default.SendCommand(BASE_DLFrm.WaitFormCommand.SetProgress, 130);
 
-                if (C.NVALL(System.Configuration.ConfigurationManager.AppSettings["IS_SERVER"], "") == 1)
+                if (C.NVALL(System.Configuration.ConfigurationManager.AppSettings["IS_SERVER"], "") == 1 && NETRC._FSO._FILE.REF_IS_EXISTS(NETRC._APP.REF_PATH() + "\\SQL_Update.sql") == true)
                 {
-                    if (NETRC._FSO._FILE.REF_IS_EXISTS(NETRC._APP.REF_PATH() + "\\SQL_Update.sql") == false)
-                    { return; }
                     string script = File.ReadAllText(NETRC._APP.REF_PATH() + "\\SQL_Update.sql");
                     IEnumerable<string> commandStrings = Regex.Split(script, @"^\s*GO\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase);
                     using (SqlConnection con = new SqlConnection(connString))

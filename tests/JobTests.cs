@@ -131,6 +131,17 @@ namespace OnlineExeUpdator.Tests
         }
 
         [Fact]
+        public void UpdateWithoutSqlFileStillRecordsTheVersion()
+        {
+            using (ZipArchive zip = ZipFile.Open(Path.Combine(StandIns.Www, "pos.zip"), ZipArchiveMode.Update))
+                zip.GetEntry("SQL_Update.sql").Delete();
+            standIns.Database.Version = 1;
+            Assert.Equal(new[] { "btnUpdate", "btnProceed" }, Run("btnUpdate"));
+            Assert.Empty(standIns.Database.Batches);
+            Assert.Equal(2, standIns.Database.Version);
+        }
+
+        [Fact]
         public void FailedDownloadShowsMessageAndOffersUpdateAgain()
         {
             File.Delete(Path.Combine(StandIns.Www, "pos.zip"));

@@ -105,7 +105,14 @@ namespace OnlineExeUpdator.Tests
 
         static JobTests()
         {
-            Thread thread = new Thread(() => { foreach (Action work in UiThreadWork.GetConsumingEnumerable()) work(); }) { IsBackground = true };
+            Thread thread = new Thread(() =>
+            {
+                foreach (Action work in UiThreadWork.GetConsumingEnumerable())
+                {
+                    try { work(); }
+                    catch (Exception e) { Console.WriteLine(e); }
+                }
+            }) { IsBackground = true };
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
         }

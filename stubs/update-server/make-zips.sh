@@ -1,5 +1,5 @@
 #!/bin/bash
-# Makes the update server's folder FOLDER from the plain files beside this script, after dotnet build:
+# Stand-in for the update server's content: makes its folder FOLDER from the plain files beside this script, after dotnet build:
 # POSVersion.txt.zip (POSVersion.txt) and pos.zip (the POS stand-in and SQL_Update.sql), entries at the zip's root.
 # Usage: make-zips.sh FOLDER
 set -e

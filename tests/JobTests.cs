@@ -8,7 +8,6 @@ using System.Linq;
 using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
-using OnlineExeUpdator;
 using SqlServer;
 using Xunit;
 

@@ -19,7 +19,7 @@ namespace OnlineExeUpdator
 {
     public partial class BASE_CheckFrm : Form
     {
-        private string connString = System.Configuration.ConfigurationManager.ConnectionStrings["defCon"].ConnectionString + "User Id=sa;Password=YOUR_DB_PASSWORD";
+        private string connString = System.Configuration.ConfigurationManager.ConnectionStrings["defCon"].ConnectionString;
         public BASE_CheckFrm()
         {
             InitializeComponent();

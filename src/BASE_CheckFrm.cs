@@ -40,8 +40,8 @@ namespace OnlineExeUpdator
 
         private static void EnsureEntryInsideCurrentFolder(string entryName)
         {
-            string baseDir = Path.GetFullPath(Directory.GetCurrentDirectory()).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
-            string target = Path.GetFullPath(entryName);
+            string baseDir = Path.GetFullPath(NETRC._APP.REF_PATH()).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            string target = Path.GetFullPath(Path.Combine(NETRC._APP.REF_PATH(), entryName));
             if (!target.StartsWith(baseDir, StringComparison.OrdinalIgnoreCase))
                 throw new InvalidDataException("Archive entry '" + entryName + "' points outside the target folder.");
         }
@@ -96,12 +96,12 @@ namespace OnlineExeUpdator
                             EnsureEntryInsideCurrentFolder(entry.FullName);
                             string fileName = Path.Combine(NETRC._APP.REF_PATH(), entry.FullName);
                             string strFileNameWithoutPath = Path.GetDirectoryName(entry.FullName);
-                            if (strFileNameWithoutPath != "" && !Directory.Exists(strFileNameWithoutPath))
-                                Directory.CreateDirectory(strFileNameWithoutPath);
+                            if (strFileNameWithoutPath != "" && !Directory.Exists(Path.GetDirectoryName(fileName)))
+                                Directory.CreateDirectory(Path.GetDirectoryName(fileName));
 
                             string strFileName = Path.GetFileName(entry.FullName);
 
-                            if (!String.IsNullOrEmpty(strFileName)) { entry.ExtractToFile(entry.FullName, true); }
+                            if (!String.IsNullOrEmpty(strFileName)) { entry.ExtractToFile(fileName, true); }
                         }
                     }
 
@@ -142,7 +142,7 @@ namespace OnlineExeUpdator
             {
                 StartInfo = new ProcessStartInfo()
                 {
-                    FileName = System.Configuration.ConfigurationManager.AppSettings["POSPATH"]
+                    FileName = Path.Combine(NETRC._APP.REF_PATH(), System.Configuration.ConfigurationManager.AppSettings["POSPATH"])
                 }
             };
             process.Start();
@@ -217,12 +217,12 @@ namespace OnlineExeUpdator
                         EnsureEntryInsideCurrentFolder(entry.FullName);
                         string fileName = Path.Combine(NETRC._APP.REF_PATH(), entry.FullName);
                         string strFileNameWithoutPath = Path.GetDirectoryName(entry.FullName);
-                        if (strFileNameWithoutPath != "" && !Directory.Exists(strFileNameWithoutPath))
-                            Directory.CreateDirectory(strFileNameWithoutPath);
+                        if (strFileNameWithoutPath != "" && !Directory.Exists(Path.GetDirectoryName(fileName)))
+                            Directory.CreateDirectory(Path.GetDirectoryName(fileName));
 
                         string strFileName = Path.GetFileName(entry.FullName);
 
-                        if (!String.IsNullOrEmpty(strFileName)) { entry.ExtractToFile(entry.FullName, true); }
+                        if (!String.IsNullOrEmpty(strFileName)) { entry.ExtractToFile(fileName, true); }
                     }
                 };
                 SplashScreenManager.Default.SendCommand(BASE_DLFrm.WaitFormCommand.SetProgress, 130);

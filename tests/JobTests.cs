@@ -24,7 +24,6 @@ namespace OnlineExeUpdator.Tests
 
         public StandIns()
         {
-            Directory.SetCurrentDirectory(AppFolder);
             MakeZips();
             http = Process.Start(new ProcessStartInfo("python3", "-m http.server 8765 --bind 127.0.0.1 --directory " + Www) { UseShellExecute = false });
             for (int i = 0; i < 100; i++)
@@ -52,6 +51,7 @@ namespace OnlineExeUpdator.Tests
         public JobTests(StandIns standIns)
         {
             this.standIns = standIns;
+            Directory.SetCurrentDirectory(StandIns.AppFolder);
             standIns.MakeZips();
             lock (standIns.Database.Batches) standIns.Database.Batches.Clear();
             foreach (string file in new[] { "POS.exe", "POS.ran", "SQL_Update.sql" })
@@ -125,9 +125,12 @@ namespace OnlineExeUpdator.Tests
             Assert.Equal(new[] { offered }, Run());
         }
 
-        [Fact]
-        public void UpdateUnpacksRunsEachSqlPartAndRecordsTheVersion()
+        [Theory]
+        [InlineData("")]
+        [InlineData("..")]
+        public void UpdateUnpacksRunsEachSqlPartAndRecordsTheVersion(string workingFolder)
         {
+            Directory.SetCurrentDirectory(Path.Combine(StandIns.AppFolder, workingFolder));
             standIns.Database.Version = 1;
             Assert.Equal(new[] { "btnUpdate", "btnProceed" }, Run("btnUpdate"));
             Assert.True(File.Exists(Path.Combine(StandIns.AppFolder, "POS.exe")));
@@ -168,9 +171,12 @@ namespace OnlineExeUpdator.Tests
             Assert.False(File.Exists(outside));
         }
 
-        [Fact]
-        public void ProceedStartsThePos()
+        [Theory]
+        [InlineData("")]
+        [InlineData("..")]
+        public void ProceedStartsThePos(string workingFolder)
         {
+            Directory.SetCurrentDirectory(Path.Combine(StandIns.AppFolder, workingFolder));
             File.Copy(StandIns.Root + "stubs/POS/bin/Debug/net48/POS.exe", Path.Combine(StandIns.AppFolder, "POS.exe"));
             standIns.Database.Version = 2;
             Assert.Equal(new[] { "btnProceed" }, Run("btnProceed"));

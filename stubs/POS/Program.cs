@@ -1,4 +1,4 @@
-// Stand-in for the POS that the setting POSPATH starts: it says that it ran, leaves POS.ran in its working folder
+// Stand-in for the POS that the setting POSPATH starts: it says that it ran, leaves POS.ran in its own folder
 // and exits.
 using System;
 using System.IO;
@@ -10,7 +10,7 @@ namespace POS
         static void Main()
         {
             Console.WriteLine("POS stand-in ran");
-            File.WriteAllText("POS.ran", DateTime.Now + Environment.NewLine);
+            File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "POS.ran"), DateTime.Now + Environment.NewLine);
         }
     }
 }

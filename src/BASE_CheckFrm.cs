@@ -190,6 +190,14 @@ namespace OnlineExeUpdator
                     client.DownloadFileCompleted += (s, e) =>
                     {
                         timer2.Stop();
+                        if (e.Error != null)
+                        {
+                            SplashScreenManager.CloseForm(false);
+                            MessageBox.Show(e.Error.Message, "ObnoVik", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            lbOut.Visible = true;
+                            btnUpdate.Visible = true;
+                            return;
+                        }
                         SplashScreenManager.Default.SendCommand(BASE_DLFrm.WaitFormCommand.SetProgress, 100);
                         UpdateFiles();
                     };

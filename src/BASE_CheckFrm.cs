@@ -258,17 +258,13 @@ namespace OnlineExeUpdator
                 using (SqlConnection sqlCon = new SqlConnection(connString))
                 {
                     sqlCon.Open();
-                    try
-                    {
-                        SqlCommand sqlCmd = new SqlCommand();
-                        sqlCmd = new SqlCommand();
-                        sqlCmd.Connection = sqlCon;
-                        sqlCmd.CommandType = CommandType.StoredProcedure;
-                        sqlCmd.CommandText = "SYS_POS_Version_Update";
-                        sqlCmd.Parameters.Add("@POSVersion", SqlDbType.Int).Value = VId;
-                        sqlCmd.ExecuteNonQuery();
-                    }
-                    catch { }
+                    SqlCommand sqlCmd = new SqlCommand();
+                    sqlCmd = new SqlCommand();
+                    sqlCmd.Connection = sqlCon;
+                    sqlCmd.CommandType = CommandType.StoredProcedure;
+                    sqlCmd.CommandText = "SYS_POS_Version_Update";
+                    sqlCmd.Parameters.Add("@POSVersion", SqlDbType.Int).Value = VId;
+                    sqlCmd.ExecuteNonQuery();
                 }
                 SplashScreenManager.Default.SendCommand(BASE_DLFrm.WaitFormCommand.SetProgress, 150);
                 SplashScreenManager.CloseForm(false);

@@ -66,7 +66,6 @@ namespace OnlineExeUpdator
                 {
                     sqlCon.Open();
                     SqlCommand sqlCmd = new SqlCommand();
-                    sqlCmd = new SqlCommand();
                     sqlCmd.Connection = sqlCon;
                     sqlCmd.CommandType = CommandType.StoredProcedure;
                     sqlCmd.CommandText = "SYS_POS_Version_Get";
@@ -259,7 +258,6 @@ namespace OnlineExeUpdator
                 {
                     sqlCon.Open();
                     SqlCommand sqlCmd = new SqlCommand();
-                    sqlCmd = new SqlCommand();
                     sqlCmd.Connection = sqlCon;
                     sqlCmd.CommandType = CommandType.StoredProcedure;
                     sqlCmd.CommandText = "SYS_POS_Version_Update";

@@ -42,8 +42,7 @@ namespace OnlineExeUpdator
             WaitFormCommand command = (WaitFormCommand)cmd;
             if (command == WaitFormCommand.SetProgress)
             {
-                int _progress = (int)arg;
-                progressBarControl1.Position = _progress;
+                progressBarControl1.Position = (int)arg;
             }
         }
     }

@@ -94,8 +94,8 @@ namespace OnlineExeUpdator
                         {
                             EnsureEntryInsideCurrentFolder(entry.FullName);
                             string fileName = Path.Combine(NETRC._APP.REF_PATH(), entry.FullName);
-                            string strFileNameWithoutPath = Path.GetDirectoryName(entry.FullName);
-                            if (strFileNameWithoutPath != "" && !Directory.Exists(Path.GetDirectoryName(fileName)))
+                            string strDirectoryName = Path.GetDirectoryName(entry.FullName);
+                            if (strDirectoryName != "" && !Directory.Exists(Path.GetDirectoryName(fileName)))
                                 Directory.CreateDirectory(Path.GetDirectoryName(fileName));
 
                             string strFileName = Path.GetFileName(entry.FullName);
@@ -223,8 +223,8 @@ namespace OnlineExeUpdator
                     {
                         EnsureEntryInsideCurrentFolder(entry.FullName);
                         string fileName = Path.Combine(NETRC._APP.REF_PATH(), entry.FullName);
-                        string strFileNameWithoutPath = Path.GetDirectoryName(entry.FullName);
-                        if (strFileNameWithoutPath != "" && !Directory.Exists(Path.GetDirectoryName(fileName)))
+                        string strDirectoryName = Path.GetDirectoryName(entry.FullName);
+                        if (strDirectoryName != "" && !Directory.Exists(Path.GetDirectoryName(fileName)))
                             Directory.CreateDirectory(Path.GetDirectoryName(fileName));
 
                         string strFileName = Path.GetFileName(entry.FullName);

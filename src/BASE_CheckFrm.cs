@@ -38,7 +38,7 @@ namespace OnlineExeUpdator
             timer1.Start();
         }
 
-        private static void EnsureEntryInsideCurrentFolder(string entryName)
+        private static void EnsureEntryInsideAppFolder(string entryName)
         {
             string baseDir = Path.GetFullPath(NETRC._APP.REF_PATH()).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
             string target = Path.GetFullPath(Path.Combine(NETRC._APP.REF_PATH(), entryName));
@@ -92,7 +92,7 @@ namespace OnlineExeUpdator
                     {
                         foreach (ZipArchiveEntry entry in archive.Entries)
                         {
-                            EnsureEntryInsideCurrentFolder(entry.FullName);
+                            EnsureEntryInsideAppFolder(entry.FullName);
                             string fileName = Path.Combine(NETRC._APP.REF_PATH(), entry.FullName);
                             string strDirectoryName = Path.GetDirectoryName(entry.FullName);
                             if (strDirectoryName != "" && !Directory.Exists(Path.GetDirectoryName(fileName)))
@@ -221,7 +221,7 @@ namespace OnlineExeUpdator
                 {
                     foreach (ZipArchiveEntry entry in archive.Entries)
                     {
-                        EnsureEntryInsideCurrentFolder(entry.FullName);
+                        EnsureEntryInsideAppFolder(entry.FullName);
                         string fileName = Path.Combine(NETRC._APP.REF_PATH(), entry.FullName);
                         string strDirectoryName = Path.GetDirectoryName(entry.FullName);
                         if (strDirectoryName != "" && !Directory.Exists(Path.GetDirectoryName(fileName)))

@@ -44,11 +44,11 @@ namespace OnlineExeUpdator.Tests
         }
     }
 
-    public class JobTests : IClassFixture<StandIns>
+    public class UpdatorTests : IClassFixture<StandIns>
     {
         private readonly StandIns standIns;
 
-        public JobTests(StandIns standIns)
+        public UpdatorTests(StandIns standIns)
         {
             this.standIns = standIns;
             Directory.SetCurrentDirectory(StandIns.AppFolder);
@@ -102,7 +102,7 @@ namespace OnlineExeUpdator.Tests
         /// </summary>
         private static readonly BlockingCollection<Action> UiThreadWork = new BlockingCollection<Action>();
 
-        static JobTests()
+        static UpdatorTests()
         {
             Thread thread = new Thread(() =>
             {
